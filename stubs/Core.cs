@@ -96,6 +96,7 @@ namespace UnityEngine
             up = true;
         }
         internal static void EndFrame() => down = up = false;
+        internal static void Reset() => down = held = up = false;
     }
 
     public static class Screen
