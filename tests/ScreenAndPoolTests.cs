@@ -38,6 +38,17 @@ public class ScreenAndPoolTests : Play
     }
 
     [Fact]
+    public void ABulletThatReachesTheTopEdgeGoesBackToThePool()
+    {
+        var bullet = Spawn(PoolID.spawnBullet);
+
+        Run("touch Bullet DestroyBullet");
+
+        Assert.False(bullet.activeSelf);
+        Assert.Same(bullet, ObjectPool.ins.GetObject(PoolID.spawnBullet));
+    }
+
+    [Fact]
     public void AWeaponShootsABulletFromThePool()
     {
         var weapon = scene.player.AddComponent<WeaPon>();
