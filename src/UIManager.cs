@@ -631,6 +631,7 @@ public class UIManager : MonoBehaviour
         btnPlayerNext.gameObject.SetActive(true);
 
         btnMarket.gameObject.SetActive(false);
+        btnMarketNext.gameObject.SetActive(true);
     }
     public void ButtonPlayer()
     {
@@ -641,6 +642,7 @@ public class UIManager : MonoBehaviour
         btnUpLvNext.gameObject.SetActive(true);
 
         btnMarket.gameObject.SetActive(false);
+        btnMarketNext.gameObject.SetActive(true);
     }
     public void ButtonMarket()
     {

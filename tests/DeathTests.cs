@@ -29,9 +29,10 @@ public class LevelDeathTests : Play
     }
 
     [Fact]
-    public void WithNoVideoTheOverPanelSaysSo()
+    public void WithNoVideoTheDiedPanelSaysSo()
     {
-        Run("click ShowPanelOver", "click ButtonVideoLevelMode");
+        Assert.True(ui.btnVideoLevelMode.gameObject.activeInHierarchy);
+        Run("click ButtonVideoLevelMode");
 
         Assert.True(ui.txtNoVideoLevelMode.gameObject.activeInHierarchy);
         Assert.False(ui.btnVideoLevelMode.gameObject.activeInHierarchy);
@@ -43,6 +44,7 @@ public class LevelDeathTests : Play
         Application.platform = RuntimePlatform.Android;
         Advertisements.Instance.adLoaded = true;
 
+        Assert.True(ui.btnVideoLevelMode.gameObject.activeInHierarchy);
         Run("click ButtonVideoLevelMode");
 
         Assert.False(ui.imgPlayerDied.gameObject.activeInHierarchy);
@@ -107,33 +109,38 @@ public class EndLessDeathTests : Play
     }
 
     [Fact]
-    public void OnAndroidAnInterstitialLeadsToTheOverPanelAndAWatchedVideoRevives()
+    public void OnAndroidAWatchedVideoRevivesAndAnInterstitialLeadsToTheOverPanel()
     {
         Die();
         Application.platform = RuntimePlatform.Android;
         Advertisements.Instance.adLoaded = true;
 
-        Run("click ShowPanelOverEndLess");
-        Assert.True(ui.imgPlayerOverEndLess.gameObject.activeInHierarchy);
+        Assert.True(ui.btnVideoEndLess.gameObject.activeInHierarchy);
         Run("click ButtonVideoEndLess");
 
         Assert.False(ui.imgPlayerDiedEndLess.gameObject.activeInHierarchy);
+        Assert.False(ui.imgPlayerOverEndLess.gameObject.activeInHierarchy);
         Assert.True(scene.player.activeSelf);
         Assert.Equal(1f, ui.slider.value);
         Assert.True(ui.armor.activeInHierarchy);
         Assert.False(scene.player.GetComponent<PolygonCollider2D>().enabled);
         Run("wait 5.1");
         Assert.True(scene.player.GetComponent<PolygonCollider2D>().enabled);
+
+        Die();
+        Run("click ShowPanelOverEndLess");
+        Assert.True(ui.imgPlayerOverEndLess.gameObject.activeInHierarchy);
     }
 
     [Fact]
     public void WithNoVideoOrCloseTheRunEndsInTheMenu()
     {
         Die();
-        Run("click ShowPanelOverEndLess", "click ButtonVideoEndLess");
+        Assert.True(ui.btnVideoEndLess.gameObject.activeInHierarchy);
+        Run("click ButtonVideoEndLess");
         Assert.True(ui.txtNoVideoEndLess.gameObject.activeInHierarchy);
 
-        Run("click CloseOverEndLess");
+        Run("click ShowPanelOverEndLess", "click CloseOverEndLess");
         Assert.True(ui.panelMain.activeInHierarchy);
         Assert.Empty(Active("enemyEndLess"));
         Assert.Equal(0, Time.timeScale);

@@ -21,6 +21,7 @@ public class ShopTests : Play
         Run("click ButtonUp");
         Assert.True(ui.btnUpLv.gameObject.activeSelf);
         Assert.False(ui.btnMarket.gameObject.activeSelf);
+        Assert.True(ui.btnMarketNext.gameObject.activeSelf);
 
         Run("click Close");
         Assert.False(ui.panelShop.activeInHierarchy);
