@@ -44,6 +44,7 @@ public class EnemyItem : MonoBehaviour
        
         SpawnEnemyOnBoss.ins.OnEnemyDead += delegate
         {
+            if (!gameObject.activeSelf) return;
             gameObject.SetActive(false);
 
             // show effect die enemy boss

@@ -401,7 +401,7 @@ public class UIManager : MonoBehaviour
     {
         ImgageDanger2();
         yield return new WaitForSeconds(0.1f);
-        StartCoroutine(Shoot());
+        if (panelDanger.activeSelf) StartCoroutine(Shoot());
     }
     public void SliderPanel()
     {
@@ -704,7 +704,7 @@ public class UIManager : MonoBehaviour
     }
     public void AddPower()
     {
-        if (moneyGold > upTextPower)
+        if (moneyGold >= upTextPower)
         {
             PowLV++;
             GameManager.ins.UpgradePowerLV(1);
@@ -741,7 +741,7 @@ public class UIManager : MonoBehaviour
     }
     public void AddCoin()
     {
-        if (moneyGold > upTextCoin)
+        if (moneyGold >= upTextCoin)
         {
             CoinLV++;
             GameManager.ins.UpgradeCoinLV(1);

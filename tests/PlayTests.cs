@@ -120,8 +120,11 @@ public class HitTests : Play
         Assert.True(ui.imgItemCoin.gameObject.activeInHierarchy);
         Assert.Equal(2, coin.GetComponent<Coin>().CoinLV);
 
-        Kill(Minion(PoolID.spawnEnemyItem2));
+        var last = Minion(PoolID.spawnEnemyItem2);
+        int effects = ObjectPool.ins.poolers[PoolID.enemyDiedEffect].Count(e => e.activeSelf);
+        Kill(last);
         Assert.False(minion.gameObject.activeSelf);
+        Assert.Equal(effects + 2, ObjectPool.ins.poolers[PoolID.enemyDiedEffect].Count(e => e.activeSelf));
     }
 }
 
