@@ -116,8 +116,7 @@ public class EnemyItem : MonoBehaviour
     {
         score = UnityEngine.Random.Range(value + 1, value + 4);
         SpawnEnemyOnBoss.ins.UpdateCurrentScoreBoss(score);
-        var mRenderer = txtMeshScore.GetComponent<MeshRenderer>();
-        mRenderer.sortingOrder = SpawnEnemy.ins.layerCount--;
+        txtMeshScore.GetComponent<MeshRenderer>().sortingOrder = SpawnEnemy.ins.layerCount--;
         render.sortingOrder = SpawnEnemy.ins.layerCount--;
         
         
@@ -154,8 +153,7 @@ public class EnemyItem : MonoBehaviour
     {
         score = UnityEngine.Random.Range(value+1,value+3);
         SpawnEnemyOnBoss.ins.UpdateCurrentScoreBoss(score);
-        var mRenderer = txtMeshScore.GetComponent<MeshRenderer>();
-        mRenderer.sortingOrder = SpawnEnemy.ins.layerCount--;
+        txtMeshScore.GetComponent<MeshRenderer>().sortingOrder = SpawnEnemy.ins.layerCount--;
         render.sortingOrder = SpawnEnemy.ins.layerCount--;
         
         
@@ -249,8 +247,7 @@ public class EnemyItem : MonoBehaviour
         sprite.color = gra.Evaluate(UnityEngine.Random.Range(0f, 1f));
         score = value;
         SpawnEnemyOnBoss.ins.UpdateCurrentScoreBoss(value);
-        var mRenderer = txtMeshScore.GetComponent<MeshRenderer>();
-        mRenderer.sortingOrder = SpawnEnemy.ins.layerCount--;
+        txtMeshScore.GetComponent<MeshRenderer>().sortingOrder = SpawnEnemy.ins.layerCount--;
         render.sortingOrder = SpawnEnemy.ins.layerCount--;
         
         

@@ -377,7 +377,7 @@ public class PlayerController : MonoBehaviour
 
     public void EffectPlayerCoin()
     {
-        Vector3 pos = transform.position;;
+        Vector3 pos = transform.position;
         var coin = ObjectPool.ins.GetObject(PoolID.eatItemEffectCoin);
         coin.transform.position = pos;
         coin.GetComponent<ParticleSystem>().Play();

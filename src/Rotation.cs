@@ -12,7 +12,7 @@ public class Rotation : MonoBehaviour
         float height;
         height = Camera.main.orthographicSize * 2;
         Debug.Log(Screen.width);
-        float width = ((float)Screen.width / (float)Screen.height) * height;
+        float width = ((float)Screen.width / Screen.height) * height;
 
         Camsize = new Vector2(width, height);
     }

@@ -179,7 +179,7 @@ public class UIManager : MonoBehaviour
         }
         else
         {
-            txtChgSpeed.text = Math.Round((float)(upTextSpeed * k), 2) + "K";
+            txtChgSpeed.text = Math.Round(upTextSpeed * k, 2) + "K";
         }
         if (upTextPower < 1000)
         {
@@ -187,7 +187,7 @@ public class UIManager : MonoBehaviour
         }
         else
         {
-            txtChgPower.text = Math.Round((float)(upTextPower * k), 2) + "K";
+            txtChgPower.text = Math.Round(upTextPower * k, 2) + "K";
         }
         if (upTextCoin < 1000)
         {
@@ -195,7 +195,7 @@ public class UIManager : MonoBehaviour
         }
         else
         {
-            txtChgCoin.text = Math.Round((float)(upTextCoin * k), 2) + "K";
+            txtChgCoin.text = Math.Round(upTextCoin * k, 2) + "K";
         }
 
         moneyGold = GameManager.ins.GetMoneyGold();
@@ -207,7 +207,7 @@ public class UIManager : MonoBehaviour
         }
         else
         {
-            txtSSGold.text = Math.Round((float)(moneyGold * k), 2) + "K";
+            txtSSGold.text = Math.Round(moneyGold * k, 2) + "K";
         }
 
         if (moneyKC < 1000)
@@ -216,7 +216,7 @@ public class UIManager : MonoBehaviour
         }
         else
         {
-            txtSSKC.text = Math.Round((float)(moneyKC * k), 2) + "K";
+            txtSSKC.text = Math.Round(moneyKC * k, 2) + "K";
         }
 
         moneyBuyPlayer = GameManager.ins.GetBuyPlayer();
@@ -228,7 +228,7 @@ public class UIManager : MonoBehaviour
         }
         else
         {
-            txtBuyPlayer.text = Math.Round((float)(moneyBuyPlayer * k), 2) + "K";
+            txtBuyPlayer.text = Math.Round(moneyBuyPlayer * k, 2) + "K";
         }
 
         moneyBuyPlayer1 = GameManager.ins.GetBuyPlayer1();
@@ -240,7 +240,7 @@ public class UIManager : MonoBehaviour
         }
         else
         {
-            txtBuyPlayer1.text = Math.Round((float)(moneyBuyPlayer1 * k), 2) + "K";
+            txtBuyPlayer1.text = Math.Round(moneyBuyPlayer1 * k, 2) + "K";
         }
 
 
@@ -449,8 +449,7 @@ public class UIManager : MonoBehaviour
         }
         else
         {
-            float z = (float)Math.Round((float)(score * k), 2);
-            scoreText.text = z + "K";
+            scoreText.text = (float)Math.Round(score * k, 2) + "K";
         }
         if (score > highScore)
         {
@@ -472,10 +471,8 @@ public class UIManager : MonoBehaviour
         }
         else
         {
-            float z = (float)Math.Round((float)(scoreCoin * k), 2);
-            float za = (float)Math.Round((float)(scoreCoinGold * k), 2);
-            coinText.text = z + "K";
-            txtSSGold.text = za + "K";
+            coinText.text = (float)Math.Round(scoreCoin * k, 2) + "K";
+            txtSSGold.text = (float)Math.Round(scoreCoinGold * k, 2) + "K";
         }
     }
     public void SetScoreLoadWin(float value)
@@ -485,8 +482,7 @@ public class UIManager : MonoBehaviour
         {
             if ((scoreLoadWin % 2) != 0)
             {
-                float z = (float)Math.Round((float)scoreLoadWin, 2);
-                loadWinText.text = z + "%";
+                loadWinText.text = (float)Math.Round(scoreLoadWin, 2) + "%";
             }
             else
             {
@@ -506,7 +502,7 @@ public class UIManager : MonoBehaviour
         if (healthBoss > 0)
         {
             loadWinTextBoss.text = healthBoss + "";
-            slider.value -= ((float)value / (float)healBossNotChange);
+            slider.value -= ((float)value / healBossNotChange);
         }
         else if (healthBoss <= 0)
         {
@@ -677,7 +673,7 @@ public class UIManager : MonoBehaviour
             }
             else
             {
-                txtChgSpeed.text = Math.Round((float)(value * k), 2) + "K" + "";
+                txtChgSpeed.text = Math.Round(value * k, 2) + "K";
             }
             GameManager.ins.UpTextSpeedLV(a);
             if (moneyGold - upTextSpeed < 1000)
@@ -686,7 +682,7 @@ public class UIManager : MonoBehaviour
             }
             else
             {
-                txtSSGold.text = Math.Round((float)((moneyGold - upTextSpeed) * k), 2) + "K" + "";
+                txtSSGold.text = Math.Round((moneyGold - upTextSpeed) * k, 2) + "K";
             }
             GameManager.ins.UpMoneyGold(-upTextSpeed);
             moneyGold = moneyGold - upTextSpeed;
@@ -717,7 +713,7 @@ public class UIManager : MonoBehaviour
             }
             else
             {
-                txtChgPower.text = Math.Round((float)(value * k), 2) + "K" + "";
+                txtChgPower.text = Math.Round(value * k, 2) + "K";
             }
             GameManager.ins.UpTextPowerLV(a);        
             if (moneyGold - upTextPower < 1000)
@@ -726,7 +722,7 @@ public class UIManager : MonoBehaviour
             }
             else
             {
-                txtSSGold.text = Math.Round((float)((moneyGold - upTextPower) * k), 2) + "K" + "";
+                txtSSGold.text = Math.Round((moneyGold - upTextPower) * k, 2) + "K";
             }
             GameManager.ins.UpMoneyGold(-upTextPower);
             moneyGold = moneyGold - upTextPower;
@@ -754,7 +750,7 @@ public class UIManager : MonoBehaviour
             }
             else
             {
-                txtChgCoin.text = Math.Round((float)(value * k), 2) + "K" + "";
+                txtChgCoin.text = Math.Round(value * k, 2) + "K";
             }
             GameManager.ins.UpTextCoinLV(a);
             if (moneyGold - upTextCoin < 1000)
@@ -763,7 +759,7 @@ public class UIManager : MonoBehaviour
             }
             else
             {
-                txtSSGold.text = Math.Round((float)((moneyGold - upTextCoin) * k), 2) + "K" + "";
+                txtSSGold.text = Math.Round((moneyGold - upTextCoin) * k, 2) + "K";
             }
             GameManager.ins.UpMoneyGold(-upTextCoin);
             moneyGold = moneyGold - upTextCoin;
@@ -855,7 +851,7 @@ public class UIManager : MonoBehaviour
                 }
                 else
                 {
-                    txtSSGold.text = Math.Round((float)((moneyGold - moneyBuyPlayer) * k), 2) + "K" + "";
+                    txtSSGold.text = Math.Round((moneyGold - moneyBuyPlayer) * k, 2) + "K";
                 }
             }
             GameManager.ins.UpMoneyGold(-moneyBuyPlayer);
@@ -895,7 +891,7 @@ public class UIManager : MonoBehaviour
                 }
                 else
                 {
-                    txtSSGold.text = Math.Round((float)((moneyGold - moneyBuyPlayer1) * k), 2) + "K" + "";
+                    txtSSGold.text = Math.Round((moneyGold - moneyBuyPlayer1) * k, 2) + "K";
                 }
             }
             GameManager.ins.UpMoneyGold(-moneyBuyPlayer1);
