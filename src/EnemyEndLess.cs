@@ -182,11 +182,11 @@ public class EnemyEndLess : MonoBehaviour
             if(isRunEffect == true){
                 Vector3 pos = transform.position;
                 pos.y -= .5f;
-                GameObject bullletEffect = ObjectPool.ins.GetObject(PoolID.bulletEffect);
-                bullletEffect.transform.position = pos;
-                bullletEffect.GetComponent<ParticleSystem>().Play();
-                bullletEffect.SetActive(true);
-                ObjectPool.ins.ReturnPool(bullletEffect, .4f);
+                GameObject bulletEffect = ObjectPool.ins.GetObject(PoolID.bulletEffect);
+                bulletEffect.transform.position = pos;
+                bulletEffect.GetComponent<ParticleSystem>().Play();
+                bulletEffect.SetActive(true);
+                ObjectPool.ins.ReturnPool(bulletEffect, .4f);
                 isRunEffect = false;
                 Invoke("Effect",0.4f);
             }
@@ -363,12 +363,12 @@ public class EnemyEndLess : MonoBehaviour
                 }
 
                     
-            GameObject eeff = ObjectPool.ins.GetObject(PoolID.enemyDiedEffect);
+            GameObject diedEffect = ObjectPool.ins.GetObject(PoolID.enemyDiedEffect);
                 Vector3 pos = transform.position;
-                eeff.transform.position = pos;
-                eeff.GetComponent<ParticleSystem>().Play();
-                eeff.SetActive(true);
-                ObjectPool.ins.ReturnPool(eeff, 0.5f);
+                diedEffect.transform.position = pos;
+                diedEffect.GetComponent<ParticleSystem>().Play();
+                diedEffect.SetActive(true);
+                ObjectPool.ins.ReturnPool(diedEffect, 0.5f);
             }
         }
     }

@@ -28,7 +28,7 @@ public class GameManager : MonoBehaviour
     private const string VALUE_B = "ValueB";
     private const string HEALTH_BOSS = "HealthBoss";
     private const string CHECK_BOSS = "CheckBoss";
-    private const string HIGHT_SCORE = "HighScore";
+    private const string HIGH_SCORE = "HighScore";
     private const string SCORE_GOLD = "ScoreGold";
     private const string SPEED_LV = "Speed";
     private const string POWER_LV = "Power";
@@ -61,12 +61,12 @@ public class GameManager : MonoBehaviour
     {
 
         // The marker key is only checked for presence, never for its value. Once it exists,
-        // SetDeults is not called from here again, so removing this key makes the next launch
+        // SetDefaults is not called from here again, so removing this key makes the next launch
         // reset every value.
         if (!PlayerPrefs.HasKey("IsFirstPLay"))
         {
             PlayerPrefs.SetInt("IsFirstPLay", 1);
-            SetDeults();
+            SetDefaults();
             Debug.Log("AAAAA");
         }
     }
@@ -75,7 +75,7 @@ public class GameManager : MonoBehaviour
     /// Overwrites every tracked key with its starting value. Because it is public, calling it later
     /// resets gold, high score, prices and character values to these numbers.
     /// </summary>
-    public void SetDeults()
+    public void SetDefaults()
     {
         PlayerPrefs.SetInt(SCORE_ENEMY, 1);
         PlayerPrefs.SetInt(SCORE_UP_TEXT_LEVEL, 1); 
@@ -87,7 +87,7 @@ public class GameManager : MonoBehaviour
         PlayerPrefs.SetInt(VALUE_B, 1);
         PlayerPrefs.SetInt(HEALTH_BOSS, 30);
         PlayerPrefs.SetInt(CHECK_BOSS, 1);
-        PlayerPrefs.SetInt(HIGHT_SCORE, 0);
+        PlayerPrefs.SetInt(HIGH_SCORE, 0);
         PlayerPrefs.SetInt(SCORE_GOLD, 0);
         PlayerPrefs.SetInt(SPEED_LV, 1);
         PlayerPrefs.SetInt(POWER_LV, 1);
@@ -121,7 +121,7 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns 0 when the key is missing, which is also the value SetDeults writes.
+    /// Returns 0 when the key is missing, which is also the value SetDefaults writes.
     /// </summary>
     public int GetN()
     {
@@ -149,12 +149,12 @@ public class GameManager : MonoBehaviour
     {
         int score = GetHighScore();
         score = score + data;
-        PlayerPrefs.SetInt(HIGHT_SCORE, score);
+        PlayerPrefs.SetInt(HIGH_SCORE, score);
     }
 
     public int GetHighScore()
     {
-        return PlayerPrefs.GetInt(HIGHT_SCORE);
+        return PlayerPrefs.GetInt(HIGH_SCORE);
     }
 
     public void UpValueCheckBoss(int data)

@@ -24,7 +24,7 @@ public class PlayerController : MonoBehaviour
     public Slider slider;
     public Text loadDiedText;
     public bool move;
-    AudioSource audioSouce;
+    AudioSource audioSource;
     [UnityEngine.SerializeField]
     AudioClip audioAttack;
     public int i = 0;
@@ -38,8 +38,8 @@ public class PlayerController : MonoBehaviour
         SpeedBase = GameManager.ins.GetSpeedBaseLV();
         UIManager.ins.SpeedUpLV += this.SpeedUp;
         UIManager.ins.SpeedChange += this.SpeedChange;
-        audioSouce = GetComponent<AudioSource>();
-        audioSouce.clip = audioAttack;
+        audioSource = GetComponent<AudioSource>();
+        audioSource.clip = audioAttack;
     }
     // Update is called once per frame
     void Update()
@@ -112,12 +112,12 @@ public class PlayerController : MonoBehaviour
             if(TimBase > 0.05f)
             {
                 yield return new WaitForSeconds(TimBase);
-                audioSouce.Play();
+                audioSource.Play();
             } else
             {
                 TimBase = 0.05f;
                 yield return new WaitForSeconds(TimBase);
-                audioSouce.Play();
+                audioSource.Play();
             }    
             if (SpeedLV < 10)
             {

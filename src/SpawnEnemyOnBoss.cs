@@ -39,7 +39,7 @@ public class SpawnEnemyOnBoss : MonoBehaviour
     {
 
     }
-    static public bool z = true;
+    static public bool spawnOn = true;
     public void OnStartSpawnEnemy()
     {
         setUpScoreEnemy = GameManager.ins.GetValueScoreEnemy();
@@ -93,12 +93,12 @@ public class SpawnEnemyOnBoss : MonoBehaviour
     public void SpawnTurn()
     {
         var id = UnityEngine.Random.Range(1,13);
-        var fa = UnityEngine.Random.Range(1f,2.5f);
+        var scaleRandom = UnityEngine.Random.Range(1f,2.5f);
         
 
         
         isCanSpawn = true;
-        if(z){
+        if(spawnOn){
             if(id == 1){
             Vector3 pos = posBoss.position;
             var enemy = SpawnOneEnemyChild1(setUpScoreEnemy, pos );
@@ -150,7 +150,7 @@ public class SpawnEnemyOnBoss : MonoBehaviour
             else if(id == 7){
                 Vector3 pos = posBoss.position;
                 pos.x += -2.66f;
-                pos.y -= fa;
+                pos.y -= scaleRandom;
                 var enemy = SpawnOneEnemyChild1(setUpScoreEnemy, pos);
                 enemy.SetActive(true);
                 enemy.GetComponent<EnemyItem>().SetUpEnemyItem1(setUpScoreEnemy);
@@ -159,7 +159,7 @@ public class SpawnEnemyOnBoss : MonoBehaviour
             else if(id == 8){
                 Vector3 pos = posBoss.position;
                 pos.x += -2.66f;
-                pos.y -= fa;
+                pos.y -= scaleRandom;
                 var enemy = SpawnOneEnemyChild2(setUpScoreEnemy, pos);
                 enemy.SetActive(true);
                 enemy.GetComponent<EnemyItem>().SetUpEnemyItem1(setUpScoreEnemy);
@@ -169,7 +169,7 @@ public class SpawnEnemyOnBoss : MonoBehaviour
             else if(id == 9){
                 Vector3 pos = posBoss.position;
                 pos.x += 2.53f;
-                pos.y -= fa;
+                pos.y -= scaleRandom;
                 var enemy = SpawnOneEnemyChild2(setUpScoreEnemy, pos);
                 enemy.SetActive(true);
                 enemy.GetComponent<EnemyItem>().SetUpEnemyItem1(setUpScoreEnemy);
@@ -178,7 +178,7 @@ public class SpawnEnemyOnBoss : MonoBehaviour
             else if(id == 10){
                 Vector3 pos = posBoss.position;
                 pos.x += 2.53f;
-                pos.y -= fa;
+                pos.y -= scaleRandom;
                 var enemy = SpawnOneEnemyChild1(setUpScoreEnemy, pos);
                 enemy.SetActive(true);
                 enemy.GetComponent<EnemyItem>().SetUpEnemyItem1(setUpScoreEnemy);
@@ -272,7 +272,7 @@ public class SpawnEnemyOnBoss : MonoBehaviour
     {
         ScoreEnemy = ScoreEnemy + value;
         scoreLimitEnemy = GameManager.ins.GetValueScoreLimitEnemy();
-        if(ScoreEnemy < scoreLimitEnemy && z && isCanSpawn){
+        if(ScoreEnemy < scoreLimitEnemy && spawnOn && isCanSpawn){
             isCanSpawn = false;
             Invoke("SpawnTurn", 3.5f);
         }

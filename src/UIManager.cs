@@ -121,7 +121,7 @@ public class UIManager : MonoBehaviour
     public GameObject panelBlack;
     public GameObject panelBlackMain;
     [SerializeField] AudioClip audioUI;
-    AudioSource audioSouceUI;
+    AudioSource audioSourceUI;
     public GameObject soundEnemy;
     public GameObject effectFire, effectIce, bulletMain, bulletMain2,BG,Ground;
 
@@ -142,9 +142,9 @@ public class UIManager : MonoBehaviour
     }
     void Start()
     {
-        audioSouceUI = GetComponent<AudioSource>();
-        audioSouceUI.clip = audioUI;
-        audioSouceUI.Play();
+        audioSourceUI = GetComponent<AudioSource>();
+        audioSourceUI.clip = audioUI;
+        audioSourceUI.Play();
 
         Time.timeScale = 0;
         n = GameManager.ins.GetN();
@@ -665,8 +665,8 @@ public class UIManager : MonoBehaviour
             GameManager.ins.UpgradeSpeedLV(1);
             GameManager.ins.UpgradeSpeedBaseLV(0.73f);
             txtUpSpeed.text = string.Empty + SpeedLV;
-            int a = UnityEngine.Random.Range(70, 400);
-            int value = upTextSpeed + a;
+            int priceRise = UnityEngine.Random.Range(70, 400);
+            int value = upTextSpeed + priceRise;
             if (value < 1000)
             {
                 txtChgSpeed.text = string.Empty + value;
@@ -675,7 +675,7 @@ public class UIManager : MonoBehaviour
             {
                 txtChgSpeed.text = Math.Round(value * k, 2) + "K";
             }
-            GameManager.ins.UpTextSpeedLV(a);
+            GameManager.ins.UpTextSpeedLV(priceRise);
             if (moneyGold - upTextSpeed < 1000)
             {
                 txtSSGold.text = (moneyGold - upTextSpeed) + "";
@@ -705,8 +705,8 @@ public class UIManager : MonoBehaviour
             PowLV++;
             GameManager.ins.UpgradePowerLV(1);
             txtUpPower.text = string.Empty + PowLV;
-            int a = UnityEngine.Random.Range(70, 400);
-            int value = upTextPower + a;
+            int priceRise = UnityEngine.Random.Range(70, 400);
+            int value = upTextPower + priceRise;
             if (value < 1000)
             {
                 txtChgPower.text = string.Empty + value;
@@ -715,7 +715,7 @@ public class UIManager : MonoBehaviour
             {
                 txtChgPower.text = Math.Round(value * k, 2) + "K";
             }
-            GameManager.ins.UpTextPowerLV(a);        
+            GameManager.ins.UpTextPowerLV(priceRise);        
             if (moneyGold - upTextPower < 1000)
             {
                 txtSSGold.text = (moneyGold - upTextPower) + "";
@@ -742,8 +742,8 @@ public class UIManager : MonoBehaviour
             CoinLV++;
             GameManager.ins.UpgradeCoinLV(1);
             txtUpCoin.text = string.Empty + CoinLV;
-            int a = UnityEngine.Random.Range(70, 400);
-            int value = upTextCoin + a;
+            int priceRise = UnityEngine.Random.Range(70, 400);
+            int value = upTextCoin + priceRise;
             if (value < 1000)
             {
                 txtChgCoin.text = string.Empty + value;
@@ -752,7 +752,7 @@ public class UIManager : MonoBehaviour
             {
                 txtChgCoin.text = Math.Round(value * k, 2) + "K";
             }
-            GameManager.ins.UpTextCoinLV(a);
+            GameManager.ins.UpTextCoinLV(priceRise);
             if (moneyGold - upTextCoin < 1000)
             {
                 txtSSGold.text = (moneyGold - upTextCoin) + "";
@@ -787,13 +787,13 @@ public class UIManager : MonoBehaviour
         {
             btnSound.gameObject.transform.position -= new Vector3(0.5f, 0, 0);
             checkSound = false;
-            audioSouceUI.Stop();
+            audioSourceUI.Stop();
         }
         else
         {
             btnSound.gameObject.transform.position += new Vector3(0.5f, 0, 0);
             checkSound = true;
-            audioSouceUI.Play();
+            audioSourceUI.Play();
         }
     }
     public void ButtonMusic()
